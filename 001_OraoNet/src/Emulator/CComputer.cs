@@ -45,7 +45,7 @@ namespace Orao.Net.Emulator
         private CRS232 rs232;
         private CROMMemory romBasic;
         private CROMMemory romSystem;
-        private Control window;
+        private PictureBox window;
         
         #region propertyji
         public int ScreenHz
@@ -127,7 +127,7 @@ namespace Orao.Net.Emulator
             get { return romSystem; }
         }
 
-        public Control Window
+        public PictureBox Window
         {
             get { return window; }
         }
@@ -144,9 +144,9 @@ namespace Orao.Net.Emulator
 
 
 
-        public CComputer(Control window) : this(window, ROMVersions.v13){}
+        public CComputer(PictureBox window) : this(window, ROMVersions.v13){}
 
-        public CComputer(Control window, ROMVersions version)
+        public CComputer(PictureBox window, ROMVersions version)
         {
 
             // Needed before Run, which converts performance-counter ticks to seconds with this
