@@ -43,8 +43,7 @@ namespace Orao.Net
             rom12ToolStripMenuItem.Checked = version == CComputer.ROMVersions.v12;
             rom13ToolStripMenuItem.Checked = version == CComputer.ROMVersions.v13;
             pauzaToolStripMenuItem.Checked = computer.Paused;
-            brzina1MHzToolStripMenuItem.Checked = computer.Clock > 0;
-            bezOgranicenjaToolStripMenuItem.Checked = computer.Clock <= 0;
+            ShowClock();
 
             pluginiToolStripMenuItem.DropDownItems.Clear();
             foreach (IOraoPlugIn plugin in computer.ActivePlugins)
@@ -66,6 +65,12 @@ namespace Orao.Net
                 pluginiToolStripMenuItem.DropDownItems.Add(configureItem);
             }
             ShowTitle();
+        }
+
+        private void ShowClock()
+        {
+            brzina1MHzToolStripMenuItem.Checked = computer.Clock > 0;
+            bezOgranicenjaToolStripMenuItem.Checked = computer.Clock <= 0;
         }
 
         private void ShowTitle()
@@ -205,15 +210,13 @@ namespace Orao.Net
         private void brzina1MHzToolStripMenuItem_Click(object sender, EventArgs e)
         {
             computer.Clock = 1;
-            brzina1MHzToolStripMenuItem.Checked = true;
-            bezOgranicenjaToolStripMenuItem.Checked = false;
+            ShowClock();
         }
 
         private void bezOgranicenjaToolStripMenuItem_Click(object sender, EventArgs e)
         {
             computer.Clock = 0;
-            brzina1MHzToolStripMenuItem.Checked = false;
-            bezOgranicenjaToolStripMenuItem.Checked = true;
+            ShowClock();
         }
         #endregion
     }

@@ -153,6 +153,18 @@ namespace Orao.Net.Emulator
             s++;
             return Read((ushort)(0x100 | s));
         }
+
+        private void PushWord(ushort value)
+        {
+            Push((byte)(value >> 8));
+            Push((byte)value);
+        }
+
+        private ushort PullWord()
+        {
+            byte lo = Pull();
+            return (ushort)(lo | (Pull() << 8));
+        }
         #endregion
 
         #region addressing modes
@@ -324,6 +336,16 @@ namespace Orao.Net.Emulator
             return SetNZ((byte)((value << 1) | carry));
         }
 
+        private byte Inc(byte value)
+        {
+            return SetNZ((byte)(value + 1));
+        }
+
+        private byte Dec(byte value)
+        {
+            return SetNZ((byte)(value - 1));
+        }
+
         private byte Ror(byte value)
         {
             int carry = GetFlag(C6502Registers.Flags.C) ? 0x80 : 0;
@@ -420,8 +442,7 @@ namespace Orao.Net.Emulator
                 // BRK: the byte after the opcode is skipped
                 case 0x00:
                     pc++;
-                    Push((byte)(pc >> 8));
-                    Push((byte)pc);
+                    PushWord(pc);
                     PushP();
                     SetFlag(C6502Registers.Flags.I, true);
                     pc = ReadWord(0xFFFE);
@@ -451,12 +472,12 @@ namespace Orao.Net.Emulator
                 case 0xC4: Compare(y, Read(Zp())); break;
                 case 0xCC: Compare(y, Read(Abs())); break;
                 // DEC, DEX, DEY
-                case 0xC6: Modify(Zp(), v => SetNZ((byte)(v - 1))); break;
-                case 0xD6: Modify(ZpX(), v => SetNZ((byte)(v - 1))); break;
-                case 0xCE: Modify(Abs(), v => SetNZ((byte)(v - 1))); break;
-                case 0xDE: Modify(AbsX(false), v => SetNZ((byte)(v - 1))); break;
-                case 0xCA: x = SetNZ((byte)(x - 1)); break;
-                case 0x88: y = SetNZ((byte)(y - 1)); break;
+                case 0xC6: Modify(Zp(), Dec); break;
+                case 0xD6: Modify(ZpX(), Dec); break;
+                case 0xCE: Modify(Abs(), Dec); break;
+                case 0xDE: Modify(AbsX(false), Dec); break;
+                case 0xCA: x = Dec(x); break;
+                case 0x88: y = Dec(y); break;
                 // EOR
                 case 0x49: a = SetNZ((byte)(a ^ Fetch())); break;
                 case 0x45: a = SetNZ((byte)(a ^ Read(Zp()))); break;
@@ -467,12 +488,12 @@ namespace Orao.Net.Emulator
                 case 0x41: a = SetNZ((byte)(a ^ Read(IndX()))); break;
                 case 0x51: a = SetNZ((byte)(a ^ Read(IndY(true)))); break;
                 // INC, INX, INY
-                case 0xE6: Modify(Zp(), v => SetNZ((byte)(v + 1))); break;
-                case 0xF6: Modify(ZpX(), v => SetNZ((byte)(v + 1))); break;
-                case 0xEE: Modify(Abs(), v => SetNZ((byte)(v + 1))); break;
-                case 0xFE: Modify(AbsX(false), v => SetNZ((byte)(v + 1))); break;
-                case 0xE8: x = SetNZ((byte)(x + 1)); break;
-                case 0xC8: y = SetNZ((byte)(y + 1)); break;
+                case 0xE6: Modify(Zp(), Inc); break;
+                case 0xF6: Modify(ZpX(), Inc); break;
+                case 0xEE: Modify(Abs(), Inc); break;
+                case 0xFE: Modify(AbsX(false), Inc); break;
+                case 0xE8: x = Inc(x); break;
+                case 0xC8: y = Inc(y); break;
                 // JMP: the indirect pointer's high byte comes from the start of the same page
                 // when the pointer ends in FF
                 case 0x4C: pc = FetchWord(); break;
@@ -483,9 +504,7 @@ namespace Orao.Net.Emulator
                 // JSR pushes the address of its own last byte
                 case 0x20:
                     address = FetchWord();
-                    pc--;
-                    Push((byte)(pc >> 8));
-                    Push((byte)pc);
+                    PushWord((ushort)(pc - 1));
                     pc = address;
                     break;
                 // LDA
@@ -544,13 +563,10 @@ namespace Orao.Net.Emulator
                 // RTI, RTS
                 case 0x40:
                     PullP();
-                    pc = Pull();
-                    pc |= (ushort)(Pull() << 8);
+                    pc = PullWord();
                     break;
                 case 0x60:
-                    pc = Pull();
-                    pc |= (ushort)(Pull() << 8);
-                    pc++;
+                    pc = (ushort)(PullWord() + 1);
                     break;
                 // SBC
                 case 0xE9: Sbc(Fetch()); break;
