@@ -190,6 +190,7 @@ namespace Orao.Net
                 catch (Exception lEx)
                 {
                     MessageBox.Show(racunalo.Window, lEx.ToString(), "Greška prilikom otvaranja", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    bytes = null;
                 }
                 finally
                 {

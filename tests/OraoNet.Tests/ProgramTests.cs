@@ -167,6 +167,23 @@ namespace Orao.Net.Tests
         }
 
         [Fact]
+        public void PlugInsAreFoundBesideAFileThatIsNoAssembly()
+        {
+            string junk = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "native.dll");
+            FieldInfo instance = typeof(COraoPlugInManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static);
+            File.WriteAllText(junk, "no assembly");
+            try
+            {
+                instance.SetValue(null, null);
+                Assert.Contains(typeof(CVRAMRender), COraoPlugInManager.Instance.AvailablePlugIns);
+            }
+            finally
+            {
+                File.Delete(junk);
+            }
+        }
+
+        [Fact]
         public void ConfigureDialogSavesAndAppliesTheSettings()
         {
             CComputer computer = NewComputer(CComputer.ROMVersions.v13);

@@ -158,12 +158,15 @@ namespace Orao.Net.Emulator
                         }
                     case 0x87FD:
                         {
-                            // The control flag is tested as well as the key code, so while Control
-                            // is held any other key event also writes this bit; releasing a letter
-                            // with Control still down sets it back to 1.
-                            if (control || keyCode == Keys.ControlKey || keyCode == Keys.Control)
+                            // The Control key writes this bit; any other key event while Control
+                            // is held keeps it pressed.
+                            if (keyCode == Keys.ControlKey || keyCode == Keys.Control)
                             {
                                 pbit = value;
+                            }
+                            else if (control)
+                            {
+                                pbit = 0;
                             }
                             if (keyCode == Keys.Return)
                             {
@@ -193,11 +196,14 @@ namespace Orao.Net.Emulator
                         }
                     case 0x87FB:
                         {
-                            // Shift works the same way as Control above: the modifier flag on any
-                            // event writes this bit, not only the Shift key itself.
-                            if (shift || keyCode == Keys.Shift || keyCode == Keys.ShiftKey)
+                            // Shift works the same way as Control above.
+                            if (keyCode == Keys.Shift || keyCode == Keys.ShiftKey)
                             {
                                 pbit = value;
+                            }
+                            else if (shift)
+                            {
+                                pbit = 0;
                             }
                             if (keyCode == Keys.Space)
                             {

@@ -37,13 +37,21 @@ namespace Orao.Net.Plugins
         private COraoPlugInManager()
         {
             // Every DLL next to the executable is loaded, including the emulator's own libraries;
-            // a file that fails to load or reflect throws out of the constructor.
+            // a file that fails to load or reflect is passed over.
             string[] files = Directory.GetFiles(Path.GetDirectoryName(Application.ExecutablePath), "*.dll");
 
             foreach (string file in files)
             {
-                Assembly a = Assembly.LoadFrom(file);
-                Type[] types = a.GetTypes();
+                Type[] types;
+                try
+                {
+                    Assembly a = Assembly.LoadFrom(file);
+                    types = a.GetTypes();
+                }
+                catch (Exception)
+                {
+                    continue;
+                }
 
                 foreach (Type t in types)
                 {
