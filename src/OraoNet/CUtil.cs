@@ -56,33 +56,33 @@ namespace Orao.Net
         public void LoadFormState(Form form)
         {
             lck = true;
-            object o1 = Registry.GetValue(keyName, "WindowState", FormWindowState.Normal);
+            object storedValue = Registry.GetValue(keyName, "WindowState", FormWindowState.Normal);
             FormWindowState state = FormWindowState.Normal;
-            if (o1 != null)
+            if (storedValue != null)
             {
-                state = (FormWindowState)Enum.Parse(typeof(FormWindowState), o1.ToString());
+                state = (FormWindowState)Enum.Parse(typeof(FormWindowState), storedValue.ToString());
             }
             // A window never starts minimized; it is restored as Normal instead.
             if (state == FormWindowState.Minimized)
                 state = FormWindowState.Normal;
             if (state != FormWindowState.Minimized)
             {
-                o1 = Registry.GetValue(keyName, "Width", form.Width);
+                storedValue = Registry.GetValue(keyName, "Width", form.Width);
 
-                if (o1 != null)
+                if (storedValue != null)
                 {
-                    form.Width = Int32.Parse(o1.ToString());
+                    form.Width = Int32.Parse(storedValue.ToString());
                 }
 
-                o1 = Registry.GetValue(keyName, "Height", form.Height);
-                if (o1 != null)
+                storedValue = Registry.GetValue(keyName, "Height", form.Height);
+                if (storedValue != null)
                 {
-                    form.Height = Int32.Parse(o1.ToString());
+                    form.Height = Int32.Parse(storedValue.ToString());
                 }
-                o1 = Registry.GetValue(keyName, "Left", -1);
-                if (o1 != null)
+                storedValue = Registry.GetValue(keyName, "Left", -1);
+                if (storedValue != null)
                 {
-                    form.Left = Int32.Parse(o1.ToString());
+                    form.Left = Int32.Parse(storedValue.ToString());
                 }
                 // A stored or default position below zero centres the form on the primary screen's
                 // working area, e.g. width 1920 and form 800 gives Left 560.
@@ -91,10 +91,10 @@ namespace Orao.Net
                     form.Left = (Screen.PrimaryScreen.WorkingArea.Width - form.Width) / 2;
                 }
 
-                o1 = Registry.GetValue(keyName, "Top", -1);
-                if (o1 != null)
+                storedValue = Registry.GetValue(keyName, "Top", -1);
+                if (storedValue != null)
                 {
-                    form.Top = Int32.Parse(o1.ToString());
+                    form.Top = Int32.Parse(storedValue.ToString());
                 }
                 if (form.Top < 0)
                 {

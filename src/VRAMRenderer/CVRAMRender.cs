@@ -93,11 +93,11 @@ namespace VRAMRenderer
             palette.Entries.SetValue(BackColor, 0);
             palette.Entries.SetValue(ForeColor, 1);
             overBmp.Palette = palette;
-            System.Drawing.Graphics object_Graphics = System.Drawing.Graphics.FromHwnd(orao.Window.Handle);
+            System.Drawing.Graphics graphics = System.Drawing.Graphics.FromHwnd(orao.Window.Handle);
             // Scales the 256×256 source to res×res; at 512 each emulated pixel becomes a 2×2
             // block.
-            object_Graphics.DrawImage(overBmp, new Rectangle(0, 0, res, res), new Rectangle(0, 0, 256, 256), GraphicsUnit.Pixel);
-            object_Graphics.Dispose();
+            graphics.DrawImage(overBmp, new Rectangle(0, 0, res, res), new Rectangle(0, 0, 256, 256), GraphicsUnit.Pixel);
+            graphics.Dispose();
             overBmp.Dispose();
             pinnedArray.Free();
 

@@ -210,9 +210,9 @@ namespace Orao.Net.Emulator
                 // The first public constructor is called with no arguments, so a plugin's first
                 // constructor must take none.
                 ConstructorInfo[] ci = t.GetConstructors();
-                IOraoPlugIn ioppi = (IOraoPlugIn)ci[0].Invoke(new object[0]);
-                activePlugins.Add(ioppi);    
-                ioppi.Start(this);  
+                IOraoPlugIn plugIn = (IOraoPlugIn)ci[0].Invoke(new object[0]);
+                activePlugins.Add(plugIn);    
+                plugIn.Start(this);  
             }
              
             // The index is cast to ushort, so the 1M iterations cover the 64K space sixteen times;
@@ -266,18 +266,18 @@ namespace Orao.Net.Emulator
 
                 QueryPerformanceCounter(ref performanceCounterTicksNow);
 
-                float timeToPause = 
+                float timeElapsed = 
                     ((float)(performanceCounterTicksNow - lastPerformanceCounterTicks) / (float)performanceFrequency);
                     
 
                 // Wanted duration minus time already spent: 20000 cycles at 1 MHz should take 0.02
                 // s, so if 0.015 s passed, pause 0.005 s.
-                float timeToPause2 = ((float)i / ((float)clock * 1000000.0f)) - timeToPause;
+                float timeToPause = ((float)i / ((float)clock * 1000000.0f)) - timeElapsed;
 
                 
 
-                if (timeToPause2 > 0)
-                    CUtil.Instance.PausePrecise(timeToPause2, performanceFrequency);
+                if (timeToPause > 0)
+                    CUtil.Instance.PausePrecise(timeToPause, performanceFrequency);
             }
 
             // racuna clock out actual

@@ -60,13 +60,13 @@ namespace Orao.Net.Emulator
             {
                 // Bits are read back from the current port value so that keys already held on this
                 // port keep their state when a different key changes.
-                var ll = GetLocation(port);
+                var portValue = GetLocation(port);
                  // Each port keeps only its top four bits; bits 0 to 3 are never rebuilt here and
                  // always come back as zero, so 0xFF becomes 0xF0 after the first call.
-                 xbit = Convert.ToByte((ll & 0x80) > 1);
-                 ybit = Convert.ToByte((ll & 0x40) > 1);
-                 pbit = Convert.ToByte((ll & 0x20) > 1);
-                 lbit = Convert.ToByte((ll & 0x10) > 1);
+                 xbit = Convert.ToByte((portValue & 0x80) > 1);
+                 ybit = Convert.ToByte((portValue & 0x40) > 1);
+                 pbit = Convert.ToByte((portValue & 0x20) > 1);
+                 lbit = Convert.ToByte((portValue & 0x10) > 1);
                 // Ports missing from this switch, and keys with no mapping, leave the four bits as
                 // read, so unmapped PC keys change nothing.
                 switch (port)
@@ -406,8 +406,8 @@ namespace Orao.Net.Emulator
                 }
                 // Bit 7 is x, bit 6 is y, bit 5 is p and bit 4 is l; for example x=1, y=0, p=1,
                 // l=1 gives 128+32+16 = 176 (0xB0).
-                byte dv = Convert.ToByte(xbit*128 + ybit*64 + pbit*32 + lbit*16);
-                SetLocation(port, dv);
+                byte newPortValue = Convert.ToByte(xbit*128 + ybit*64 + pbit*32 + lbit*16);
+                SetLocation(port, newPortValue);
             }
 
         }
