@@ -113,8 +113,7 @@ namespace Orao.Net
         }
         public object GetSetting(string key, object defaultValue)
         {
-            object res=null;
-            res = Registry.GetValue(keyName, key, defaultValue);
+            object res = Registry.GetValue(keyName, key, defaultValue);
             if (res == null)
                 res = defaultValue;
             return res;
@@ -131,14 +130,12 @@ namespace Orao.Net
             QueryPerformanceCounter(ref ctr);
             QueryPerformanceCounter(ref ctrO);
 
-            int count = 0;
             float result;
 
-            result = ((float)(ctr - ctrO) / performanceFrequency);
+            result = (ctr - ctrO) / performanceFrequency;
             while (result < sec)
             {
                 QueryPerformanceCounter(ref ctr);
-                count++;
                 result = (ctr - ctrO) / performanceFrequency;
             }
         }

@@ -250,7 +250,7 @@ namespace Orao.Net.Emulator
         {
             // At 50 Hz a slice is 1000000/50 = 20000 cycles, one frame at 1 MHz; when paused only
             // 1 cycle is requested.
-            ulong i = this.processor.Run(paused == false ? (ulong)(1000000.0f / (float)this.screenHz) : 1); //da zavrsi ukratko opet 1
+            ulong i = this.processor.Run(paused == false ? (ulong)(1000000.0f / this.screenHz) : 1); //da zavrsi ukratko opet 1
             clockCounter += (int)i;
             videoClockCounter += (int)i;
             // A frame is drawn once the counted cycles exceed one frame's worth, and on every
@@ -267,12 +267,12 @@ namespace Orao.Net.Emulator
                 QueryPerformanceCounter(ref performanceCounterTicksNow);
 
                 float timeElapsed = 
-                    ((float)(performanceCounterTicksNow - lastPerformanceCounterTicks) / (float)performanceFrequency);
+                    ((performanceCounterTicksNow - lastPerformanceCounterTicks) / (float)performanceFrequency);
                     
 
                 // Wanted duration minus time already spent: 20000 cycles at 1 MHz should take 0.02
                 // s, so if 0.015 s passed, pause 0.005 s.
-                float timeToPause = ((float)i / ((float)clock * 1000000.0f)) - timeElapsed;
+                float timeToPause = (i / ((float)clock * 1000000.0f)) - timeElapsed;
 
                 
 
@@ -287,7 +287,7 @@ namespace Orao.Net.Emulator
             sumTimeCounter += (performanceCounterTicksNow2 - lastPerformanceCounterTicks);
             // The measured clock is recomputed only after at least one second of accumulated
             // slices, e.g. 1000000 cycles over 1.0 s gives 1 MHz.
-            float timeLastSec = (float)sumTimeCounter / (float)performanceFrequency;
+            float timeLastSec = sumTimeCounter / (float)performanceFrequency;
 
             if (timeLastSec >= 1)
             {
