@@ -48,19 +48,18 @@ namespace Orao.Net
             pluginiToolStripMenuItem.DropDownItems.Clear();
             foreach (IOraoPlugIn plugin in computer.ActivePlugins)
             {
-                IOraoPlugIn p = plugin;
-                ToolStripMenuItem startItem = new ToolStripMenuItem(p.DisplayName);
-                startItem.Checked = p.IsStarted;
+                ToolStripMenuItem startItem = new ToolStripMenuItem(plugin.DisplayName);
+                startItem.Checked = plugin.IsStarted;
                 startItem.Click += delegate
                 {
-                    if (p.IsStarted)
-                        p.Stop();
+                    if (plugin.IsStarted)
+                        plugin.Stop();
                     else
-                        p.Start(computer);
-                    startItem.Checked = p.IsStarted;
+                        plugin.Start(computer);
+                    startItem.Checked = plugin.IsStarted;
                 };
-                ToolStripMenuItem configureItem = new ToolStripMenuItem(p.DisplayName + " - postavke...");
-                configureItem.Click += delegate { p.Configure(); };
+                ToolStripMenuItem configureItem = new ToolStripMenuItem(plugin.DisplayName + " - postavke...");
+                configureItem.Click += delegate { plugin.Configure(); };
                 pluginiToolStripMenuItem.DropDownItems.Add(startItem);
                 pluginiToolStripMenuItem.DropDownItems.Add(configureItem);
             }
